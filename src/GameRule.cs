@@ -615,7 +615,7 @@ public class GameRule : MonoBehaviour
         winGame.SetActive(true);
         winGameButton.SetActive(true);
 
-        for(int i=0; i<team1Wins.Count; i++)
+        while (team1Wins.Count > 0)
         {
             winHistory = winHistory + team1Wins.Peek() + " - ";
             team1Wins.Dequeue();
@@ -633,7 +633,7 @@ public class GameRule : MonoBehaviour
         winGame.SetActive(true);
         winGameButton.SetActive(true);
 
-        for (int i = 0; i < team2Wins.Count; i++)
+        while (team2Wins.Count > 0)
         {
             winHistory = winHistory + team2Wins.Peek() + " - ";
             team2Wins.Dequeue();
