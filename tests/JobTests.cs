@@ -29,8 +29,10 @@ public class JobTests : Play
         Assert.Contains("Right Arrow hidden", output);
         Assert.Equal("Help Text: ( page 5 ) \nfirst to get 3 points win. goodluck!", output.Last(l => l.StartsWith("Help Text")));
 
-        output = Run("click PreviousPage", "click PreviousPage", "click PreviousPage", "click PreviousPage", "click PreviousPage");
-        Assert.Equal("Right Arrow shown", output[0]);
+        output = Run("click PreviousPage");
+        Assert.Equal(new[] { "Right Arrow shown", "Help Text: ( page 4 ) \nthe variables p and o will also be seen at the treasure chests. if one player has a treasure his opponent can kill him to get the trasure." }, output);
+
+        output = Run("click PreviousPage", "click PreviousPage", "click PreviousPage", "click PreviousPage");
         Assert.Contains("Left Arrow hidden", output);
         Assert.StartsWith("Help Text: ( Page 1 )", output.Last(l => l.StartsWith("Help Text")));
     }
@@ -176,6 +178,7 @@ public class JobTests : Play
         Assert.Equal(new[] { items[numbers[4] - 1] + " shown" }, Run("", "k"));
         Transform item = Find<Pickup>().transform;
         Run("30:");
+        Assert.InRange(Mathf.Abs(item.position.x - 3), 0.1f, 1f);
         float low = item.position.y, high = low;
         for (int i = 0; i < 100; i++)
         {
@@ -201,15 +204,15 @@ public class JobTests : Play
         Put("Team 1", -1, 4);
         Run("", "e", "20:");
         Pickup[] others = Object.FindObjectsOfType<Pickup>().Where(p => p != first).ToArray();
-        others[0].transform.position = new Vector3(-1.6f, 4.1f);
-        others[1].transform.position = new Vector3(-0.5f, 4);
+        others[0].transform.position = new Vector3(-0.5f, 4);
+        others[1].transform.position = new Vector3(-1.6f, 4.1f);
         Vector3 carried = first.transform.position;
         Run("", "e");
 
-        Assert.True(others[1].followP1);
-        Assert.False(others[0].followP1 || first.followP1);
+        Assert.True(others[0].followP1);
+        Assert.False(others[1].followP1 || first.followP1);
         Assert.Equal(carried.y - 1.7f, first.transform.position.y, 1);
-        Assert.True(first.GetComponent<Hover>().enabled && !others[1].GetComponent<Hover>().enabled);
+        Assert.True(first.GetComponent<Hover>().enabled && !others[0].GetComponent<Hover>().enabled);
     }
 
     [Fact]
@@ -308,6 +311,7 @@ public class JobTests : Play
         Assert.Contains("Red Button shown", output);
         Assert.Contains("q hidden", output);
         Assert.True(Tagged("Door 1 Collider").GetComponent<BoxCollider2D>().enabled);
+        Assert.True(Tagged("Door 2 Collider").GetComponent<BoxCollider2D>().enabled);
     }
 
     [Fact]

@@ -33,12 +33,13 @@ public abstract class Play
 
     protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
 
-    /// <summary>Player 1 opens the chest at x and picks up the item that comes out.</summary>
-    protected Pickup Carry(float chestX)
+    /// <summary>The player opens the chest at x and picks up the item that comes out.</summary>
+    protected Pickup Carry(float chestX, int player = 1)
     {
-        Put("Team 1", chestX, 4);
-        Run("", "e", "", "e");
-        return Object.FindObjectsOfType<Pickup>().Single(p => p.followP1);
+        Put("Team " + player, chestX, 4);
+        string interact = player == 1 ? "e" : "k";
+        Run("", interact, "", interact);
+        return Object.FindObjectsOfType<Pickup>().Single(p => player == 1 ? p.followP1 : p.followP2);
     }
 
     /// <summary>Puts the current phrase's items on the altar, as Drop records them.</summary>
