@@ -17,6 +17,7 @@ public class Host
     public Host(int scene = 0)
     {
         Scenes.Register();
+        Engine.quit = false;
         Engine.LoadScene(scene);
     }
 

@@ -45,7 +45,6 @@ namespace UnityEngine
             contacts.Clear();
             destroyed.Clear();
             pendingScene = null;
-            quit = false;
             scene = index;
             loads++;
             scenes[index]();

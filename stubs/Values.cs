@@ -28,7 +28,6 @@ namespace UnityEngine
         public static Vector2 operator *(Vector2 v, float f) => new Vector2(v.x * f, v.y * f);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y);
-        public override string ToString() => $"({x}, {y})";
     }
 
     public struct Vector3
