@@ -86,7 +86,8 @@ namespace UnityEngine
 
         internal bool InScene => !Dead && (transform.parent is null ? !isPrefab : transform.parent.gameObject.InScene);
 
-        /// <summary>Host side. Null public strings, alone or in arrays, read as "", as a scene leaves them.</summary>
+        /// <summary>Host side. Null public strings, alone or in arrays, read as "", as a scene leaves
+        /// them. On an active object of the scene the component wakes at once.</summary>
         public T AddComponent<T>() where T : Component, new()
         {
             var component = new T { gameObject = this };
@@ -105,6 +106,10 @@ namespace UnityEngine
                 }
             }
             components.Add(component);
+            if (component is MonoBehaviour)
+            {
+                Engine.Awaken(new[] { this });
+            }
             return component;
         }
 
