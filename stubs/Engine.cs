@@ -48,7 +48,6 @@ namespace UnityEngine
             scene = index;
             loads++;
             scenes[index]();
-            Awaken(objects);
         }
 
         /// <summary>One frame: Awake and Start where due, bodies and triggers unless time stands
