@@ -16,8 +16,8 @@ public class ChestRandomizer : MonoBehaviour
 
         // Draws again until the value is not yet in randomList, so no two chests share a number.
         do {
-            // The cast truncates the float. For example, 4.7 becomes 4.
-            randomValue = (int) Random.Range(1f, 6f);
+            // Random.Range with ints leaves max out, so this draws 1 to 6.
+            randomValue = Random.Range(1, 7);
         } while (randomList.Contains(randomValue));
         
         randomList.Add(randomValue);

@@ -52,7 +52,7 @@ public class Drop : MonoBehaviour
     void Update()
     {
         // The held item is looked up by tag every frame. pickup stays null until itemPicked is
-        // set, and any slot trigger before that throws.
+        // set.
         if (itemPicked != "") {
             item = GameObject.FindGameObjectWithTag(itemPicked);
             pickup = item.GetComponent<Pickup>();
@@ -61,6 +61,10 @@ public class Drop : MonoBehaviour
 
     void OnTriggerStay2D(Collider2D c)
     {
+        // Nothing was ever carried, or the item was destroyed: there is nothing to place.
+        if (pickup == null) {
+            return;
+        }
         // The slots map as P1 to index 0, C to index 1 and P2 to index 2. The same mapping holds
         // for both teams.
         if (c.tag == "Team 1 P1") {

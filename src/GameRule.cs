@@ -139,12 +139,13 @@ public class GameRule : MonoBehaviour
 
     private void Update()
     {
-        // else-if keeps one Escape press from pausing and resuming in the same frame.
-        if(Input.GetKeyDown(KeyCode.Escape) && !gameIsPaused)
+        // else-if keeps one Escape press from pausing and resuming in the same frame. Escape
+        // opens and closes the menu; a stopped game has none.
+        if(Input.GetKeyDown(KeyCode.Escape) && !menu.activeSelf && !gameIsStopped)
         {
             PauseGame();
         }
-        else if(Input.GetKeyDown(KeyCode.Escape) && gameIsPaused)
+        else if(Input.GetKeyDown(KeyCode.Escape) && menu.activeSelf)
         {
             ResumeGame();
         }
@@ -433,8 +434,8 @@ public class GameRule : MonoBehaviour
 
     /// <summary>
     /// FindGameObjectWithTag returns one object per tag, so this removes one instance of each of
-    /// the six item tags. Emptying the altar slots stops the next frame from matching the old
-    /// items.
+    /// the six item tags, carried ones included. Emptying the altar slots stops the next frame from
+    /// matching the old items.
     /// </summary>
     public void DestroyAllItems()
     {
@@ -450,6 +451,17 @@ public class GameRule : MonoBehaviour
         Destroy(Biconditional);
         Destroy(And);
         Destroy(Or);
+
+        // A carried item goes too: it stops following, and its carrier is left empty-handed.
+        foreach (Pickup item in FindObjectsOfType<Pickup>())
+        {
+            item.followP1 = false;
+            item.followP2 = false;
+        }
+        foreach (Drop drop in FindObjectsOfType<Drop>())
+        {
+            drop.itemPicked = "";
+        }
 
         // Reset Team 1 array
         team1Fountain.fountainItems[0] = "";
@@ -657,10 +669,13 @@ public class GameRule : MonoBehaviour
         Time.timeScale = 0f;
     }
 
+    /// <summary>
+    /// Players stay paused while the final question is shown.
+    /// </summary>
     public void ResumeGame()
     {
         Time.timeScale = 1f;
-        gameIsPaused = false;
+        gameIsPaused = finalQuestion;
         menu.SetActive(false);
     }
 

@@ -26,8 +26,8 @@ public class ItemForce : MonoBehaviour
         }
 
         forceVector = new Vector2(directionX * force, directionY * force);
-        // The impulse scales with the first frame's deltaTime. For example, force 2 at 0.02 s
-        // gives (±4, ±4).
-        rb.AddForce(forceVector * Time.deltaTime * 100f, ForceMode2D.Impulse);
+        // The impulse scales with the physics step, fixedDeltaTime. For example, force 2 at
+        // 0.02 s gives (±4, ±4).
+        rb.AddForce(forceVector * Time.fixedDeltaTime * 100f, ForceMode2D.Impulse);
     }
 }

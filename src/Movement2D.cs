@@ -29,12 +29,13 @@ public class Movement2D : MonoBehaviour
 
         if (!gm.gameIsPaused)
         {
-            // fixedDeltaTime is constant, so each Update adds the same push.
-            rb.AddForce(movement * speed * Time.fixedDeltaTime * 100f);
+            // Scaled by the frame's deltaTime, so the push per physics step does not depend on
+            // how many frames run in it.
+            rb.AddForce(movement * speed * Time.deltaTime * 100f);
         }
 
-        // Speed is the absolute value of the sum of the two smoothed axes.
-        animator.SetFloat("Speed", Mathf.Abs(Input.GetAxis("Horizontal" + controller) + Input.GetAxis("Vertical" + controller)));
+        // Speed is the sum of the absolute values of the two smoothed axes.
+        animator.SetFloat("Speed", Mathf.Abs(Input.GetAxis("Horizontal" + controller)) + Mathf.Abs(Input.GetAxis("Vertical" + controller)));
 
         if (!gm.gameIsPaused)
         {

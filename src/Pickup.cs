@@ -44,7 +44,7 @@ public class Pickup : MonoBehaviour
     string player2PrevItem;
 
     /// <summary>
-    /// While true, FollowPlayer snaps the item to that player every frame.
+    /// While true, FollowPlayer snaps the item to that player every frame the player exists.
     /// </summary>
     public bool followP1;
     public bool followP2;
@@ -105,11 +105,13 @@ public class Pickup : MonoBehaviour
             player2PrevItem = player2Drop.itemPicked;
         }
 
-        if (followP1)
+        // A carrier destroyed before its team's timer is seen is not followed, so the drop
+        // below still runs.
+        if (followP1 && player1 != null)
         {
             FollowPlayer("Player 1");
         }
-        if (followP2)
+        if (followP2 && player2 != null)
         {
             FollowPlayer("Player 2");
         }
@@ -267,7 +269,7 @@ public class Pickup : MonoBehaviour
 
     /// <summary>
     /// Drops the item 1.7 lower and kicks it diagonally. Each axis is ±1, as in ItemForce, and the
-    /// impulse is 100·deltaTime per axis, for example 1.6 at 0.016 s.
+    /// impulse is 100·fixedDeltaTime per axis, for example 2 at 0.02 s.
     /// </summary>
     void Bounce()
     {
@@ -285,6 +287,6 @@ public class Pickup : MonoBehaviour
         }
 
         Vector2 forceVector = new Vector2(directionX * 1, directionY * 1);
-        rb.AddForce(forceVector * Time.deltaTime * 100f, ForceMode2D.Impulse);
+        rb.AddForce(forceVector * Time.fixedDeltaTime * 100f, ForceMode2D.Impulse);
     }
 }

@@ -48,6 +48,8 @@ public class JobTests : Play
         Assert.Equal(1f, player.GetComponent<Animator>().GetFloat("Speed"));
         Run("Vertical2=1");
         Assert.True(player.GetComponent<Rigidbody2D>().velocity.y > 0);
+        Run("Horizontal2=1 Vertical2=-1");
+        Assert.Equal(2f, player.GetComponent<Animator>().GetFloat("Speed"));
 
         Run("Horizontal2=1", "escape");
         Assert.False(player.GetComponent<SpriteRenderer>().flipX);
@@ -219,6 +221,14 @@ public class JobTests : Play
     public void AltarSlotTakesTheCarriedItemAndHandsBackWhatWasThere()
     {
         Open(1);
+        System.IO.TextWriter stderr = System.Console.Error;
+        var errors = new System.IO.StringWriter();
+        System.Console.SetError(errors);
+        Put("Team 1", -3, -3);
+        Run("", "e");
+        System.Console.SetError(stderr);
+        Assert.Equal("", errors.ToString());
+
         Pickup first = Carry(-3);
         Put("Team 1", -3, -3);
         Assert.Contains($"Team 1 Fountain: _ {first.tag} _", Run("", "e"));
@@ -239,6 +249,7 @@ public class JobTests : Play
         Open(1);
         string phrase = Run("").Single(l => l.StartsWith("Phrase: "));
         GameRule rule = Find<GameRule>();
+        Pickup carried = Carry(-3);
         Fill(rule.team2Fountain);
         var output = Run("");
 
@@ -249,6 +260,8 @@ public class JobTests : Play
         Assert.Equal(6, output.Count(l => l == "Chest shown"));
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, GameObject.FindGameObjectsWithTag("Chest").Select(c => c.GetComponent<Chest>().chestNumber));
         Assert.Equal(new[] { "Game 1" }, rule.team2Wins);
+        Assert.True(carried == null);
+        Assert.True(Carry(-1).followP1);
     }
 
     [Fact]
@@ -264,6 +277,10 @@ public class JobTests : Play
             output = Run("");
         }
         Assert.Contains("Final Question shown", output);
+        Vector3 standing = Tagged("Team 1").transform.position;
+        Assert.Contains("Pause Menu shown", Run("escape", ""));
+        Assert.Contains("Pause Menu hidden", Run("escape", "10: Horizontal1=1"));
+        Assert.Equal(standing, Tagged("Team 1").transform.position);
 
         output = Run("type the fox is thinking if and only if it is resting.", "click EnterAnswer");
         Assert.Contains("Placeholder: WRONG ANSWER!!", output);
