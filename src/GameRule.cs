@@ -552,7 +552,7 @@ public class GameRule : MonoBehaviour
             chestPosition[i] = chest[i].transform.position;
             chestRotation[i] = chest[i].transform.rotation;
             Destroy(chest[i]);
-            GameObject actualChest = Instantiate(chestPrefab, chestPosition[i], chestRotation[i]);
+            Instantiate(chestPrefab, chestPosition[i], chestRotation[i]);
         }
 
         GameObject[] chestArray = GameObject.FindGameObjectsWithTag("Chest");
