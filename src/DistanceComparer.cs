@@ -18,11 +18,11 @@ public class DistanceComparer : MonoBehaviour
         circleCol = GetComponent<CircleCollider2D>();
         // This check keeps the DrawLine call from reading a null closestItem.
         if (FindObjectsOfType<Pickup> ().Length != 0) {
-            FindClosestEnemy();
+            FindClosestItem();
         }
     }
 
-    public void FindClosestEnemy () {
+    public void FindClosestItem () {
         float distanceToClosestItem = Mathf.Infinity;
         
         foreach (Pickup currentItem in FindObjectsOfType<Pickup>()) {
